@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type so coins can be fetched by component when collected.
+/// </summary>
+public class CoinScript : ActorScript {
+}
