@@ -65,9 +65,9 @@ public class ActorScript : FSM {
 	
 	public void UpdateMovement ()
 	{
-		// _angleSpeed is the time for one full lap, so degrees per step = dt / lap time ×
+		// _angleSpeed is the time for one full lap, so degrees per step = dt × 360 / lap time ×
 		// direction. A zero _speed makes the lap time infinite, so the actor stops.
-		float angleMove = (GameTime.gameDeltaTime * (1 / _angleSpeed)) * _direction;
+		float angleMove = (GameTime.gameDeltaTime * (360f / _angleSpeed)) * _direction;
 		_angle += angleMove;
 
 		if (_angle >= 360f) {

@@ -165,8 +165,8 @@ public class Global {
 	}
 
 	/// <summary>
-	/// Fisher–Yates in place, returning the same list. Random.Range(0, i) excludes i, so an element
-	/// never stays in its own slot.
+	/// Fisher–Yates in place, returning the same list. j is drawn from 0 to i, so an element may
+	/// stay in its own slot.
 	/// </summary>
 	public static List<T> ShuffleList<T>(List<T> list) {
 		// Reseeds Unity's global random state from the clock, changing later random calls
@@ -178,8 +178,8 @@ public class Global {
 		int i = list.Count;
 		while (i > 1) {
 			i--;
-			//Pick a random index lower than i
-			int j = Random.Range (0, i);
+			//Pick a random index from 0 to i
+			int j = Random.Range (0, i + 1);
 			//Swap the values of chosen index (j) and i
 			T tempObj = list [j];
 			list [j] = list [i];

@@ -105,8 +105,7 @@ class ResultStateActive : State
 }
 
 /// <summary>
-/// Begins at alpha 0 and the test below is &lt;= 1, so this state hands over to ResultStateInactive
-/// on its first update.
+/// Fades the result panel out over 0.2 s, then hands over to ResultStateInactive.
 /// </summary>
 class ResultStateTransitionOut : State
 {
@@ -118,7 +117,7 @@ class ResultStateTransitionOut : State
 	{ 
 		_s = (stateMachine as GameUIScript);
 		
-		_currAlpha = 0f;
+		_currAlpha = 1f;
 	}
 	
 	public override void UpdateState (FSM stateMachine)
@@ -131,7 +130,7 @@ class ResultStateTransitionOut : State
 		
 		_s._resultCanvas.alpha = _currAlpha;
 		
-		if (_currAlpha <= 1f) {
+		if (_currAlpha <= 0f) {
 			_s.SwitchState (new ResultStateInactive ());
 		}
 	}
