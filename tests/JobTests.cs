@@ -128,11 +128,15 @@ public class JobTests
 		World.Load ("Game");
 		World.Run ("wait 0.6");
 		Reg._coins = 4;
-		World.Die ();
-		Assert.True (World.Player._animator.GetBool ("Die"));
-		Assert.Equal (0f, World.Player.transform.localScale.x);
+		World.SendEnemy ();
+		string status = "";
+		for (int i = 0; i < 60 && !World.Player._animator.GetBool ("Die"); i++) status = World.Run ("wait 0.01");
+		Assert.EndsWith ("sounds=die", status);
+		Assert.NotNull (Camera.main.GetComponent<ShakeScript> ());
 		Assert.Equal (4, PlayerPrefs.GetInt ("coins", 0));
-		string status = World.Run ("wait 0.2");
+		Assert.Contains ("paused=off", World.Run ("wait 0.2"));
+		Assert.Equal (0f, World.Player.transform.localScale.x);
+		status = World.Run ("wait 0.8");
 		Assert.Contains ("result=1.00 continue=\"Continue (10)\" coinButton=off videoButton=on paused=on", status);
 		Assert.Contains ("dead", status);
 	}

@@ -45,15 +45,23 @@ static class World
 	}
 
 	/// <summary>
-	/// Sends an enemy of the player's circle toward it, and waits until the result panel is up.
+	/// Sends an enemy, put on the player's circle, toward it.
 	/// </summary>
-	public static void Die ()
+	public static void SendEnemy ()
 	{
 		EnemyScript enemy = GameScript._instance._enemyLayer.transform.GetComponentsInChildren<EnemyScript> ().First (e => e.gameObject.activeSelf);
 		enemy.Spawn (Player._circle);
 		enemy._angle = Player._angle + 20f * Player._direction;
 		enemy._direction = -Player._direction;
 		Player._circle._actors.Add (enemy);
+	}
+
+	/// <summary>
+	/// Dies on a sent enemy and waits until the result panel is up.
+	/// </summary>
+	public static void Die ()
+	{
+		SendEnemy ();
 		Run ("wait 1.5");
 	}
 }

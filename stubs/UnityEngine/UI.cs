@@ -27,7 +27,7 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : Behaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
+		public enum ScaleMode { ScaleWithScreenSize }
 		public enum ScreenMatchMode { MatchWidthOrHeight, Expand }
 
 		public ScaleMode uiScaleMode;
