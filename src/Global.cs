@@ -169,11 +169,6 @@ public class Global {
 	/// stay in its own slot.
 	/// </summary>
 	public static List<T> ShuffleList<T>(List<T> list) {
-		// Reseeds Unity's global random state from the clock, changing later random calls
-		// elsewhere.
-		int ticks = (int)System.DateTime.Now.Ticks;
-		//set the Random number seed.
-		Random.seed = ticks;
 		//shuffle the array
 		int i = list.Count;
 		while (i > 1) {

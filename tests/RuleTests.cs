@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -112,10 +111,8 @@ public class RuleTests
 	public void ShuffleListKeepsOrSwapsTwoElements ()
 	{
 		var orders = new HashSet<string> ();
-		for (int i = 0; i < 40; i++) {
+		for (int i = 0; i < 40; i++)
 			orders.Add (string.Join (",", Global.ShuffleList (new List<int> { 1, 2 })));
-			Thread.Sleep (1);
-		}
 		Assert.Equal (new[] { "1,2", "2,1" }, orders.OrderBy (o => o));
 	}
 }
