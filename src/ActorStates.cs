@@ -51,8 +51,7 @@ public class ActorStateActive : State
 
 	public override void UpdateState (FSM stateMachine)
 	{
-		ActorScript a = (stateMachine as ActorScript);
-		a.UpdateMovement ();
+		(stateMachine as ActorScript).UpdateMovement ();
 	}
 	
 	public override void EndState (FSM stateMachine)

@@ -191,7 +191,7 @@ public class GameScript : MonoBehaviour
 		
 		// The player is created once and reused across restarts.
 		if (_player == null) {
-			GameObject go = GameObject.Instantiate (_playerPrefab) as GameObject;
+			GameObject go = GameObject.Instantiate (_playerPrefab);
 			go.transform.SetParent (_playerLayer.transform);
 			_player = go.GetComponent<PlayerScript> ();
 		}

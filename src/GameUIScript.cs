@@ -172,8 +172,7 @@ public class GameUIScript : FSM
 	/// </summary>
 	public int GetResumeCoinValue ()
 	{
-		float r = Reg._resumeTimes;
-		float value = 10F * Mathf.Pow (2f, r);
+		float value = 10F * Mathf.Pow (2f, Reg._resumeTimes);
 
 		return Mathf.RoundToInt (value);
 	}

@@ -36,7 +36,7 @@ public class Global {
 	}
 
 	public static GameObject CreateGO(GameObject prefab, Vector3 pos, GameObject parent=null) {
-		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab);
 		go.transform.position = pos;
 		if (parent != null) {
 			go.transform.parent = parent.transform;

@@ -106,17 +106,16 @@ public class PlayerScript : ActorScript {
 		if (_isInside) {
 			Vector3 cirlePos = _circle.transform.position;
 			float circleScale = _circle._finalScale;
-			Vector3 newCenter = new Vector3(circleScale, circleScale, circleScale);
 			float newCenterX = cirlePos.x;
 			float newCenterY = cirlePos.y;
 			// Target radius is half the circle scale plus 0.9 of _displace, a point just beyond
 			// the rim at the same angle.
-			float newRadiusX = newCenter.x/2 + _displace*0.9f;
+			float newRadius = circleScale/2 + _displace*0.9f;
 			float angleInRadian = _angle * ((Mathf.PI)/180);
 
 			Vector3 newPos = transform.position;
-			newPos.x = newRadiusX * Mathf.Cos(angleInRadian) + newCenterX;
-			newPos.y = newRadiusX * Mathf.Sin(angleInRadian) + newCenterY;
+			newPos.x = newRadius * Mathf.Cos(angleInRadian) + newCenterX;
+			newPos.y = newRadius * Mathf.Sin(angleInRadian) + newCenterY;
 
 			// A zero-length cast tests only the point; a circle hit there other than the current
 			// one means a hop to it.
@@ -156,7 +155,7 @@ public class PlayerScript : ActorScript {
 						Reg._hiscore = Reg._score;
 						if (!Reg._brokeHiscore) {
 							Reg._brokeHiscore = true;
-							canSetCheckpoint = canSetCheckpoint || true;
+							canSetCheckpoint = true;
 						}
 					}
 
