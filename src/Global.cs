@@ -125,7 +125,7 @@ public class Global {
 	public static float Angle(Vector3 from, Vector3 to) {
 		float angleY = to.y - from.y;
 		float angleX = to.x - from.x;
-		float angleInDegree = Mathf.Atan2(angleY, angleX)* 180f/Mathf.PI;
+		float angleInDegree = Mathf.Atan2(angleY, angleX) * Mathf.Rad2Deg;
 		return angleInDegree;
 	}
 

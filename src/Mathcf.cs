@@ -12,7 +12,7 @@ public class Mathcf {
 		float value = numerator/denominator;
 		float radians = Mathf.Acos(value);
 
-		float angle = (180/Mathf.PI)*radians;
+		float angle = Mathf.Rad2Deg*radians;
 		return angle;
 	}
 }

@@ -111,7 +111,7 @@ public class PlayerScript : ActorScript {
 			// Target radius is half the circle scale plus 0.9 of _displace, a point just beyond
 			// the rim at the same angle.
 			float newRadius = circleScale/2 + _displace*0.9f;
-			float angleInRadian = _angle * ((Mathf.PI)/180);
+			float angleInRadian = _angle * Mathf.Deg2Rad;
 
 			Vector3 newPos = transform.position;
 			newPos.x = newRadius * Mathf.Cos(angleInRadian) + newCenterX;
