@@ -15,7 +15,7 @@ public class ActorScript : FSM {
 
 	public CircleScript _circle;
 
-	protected float _angleSpeed;
+	protected float _lapTime;
 	public SpriteRenderer _sprite;
 
 	private float _oriImageXScale;
@@ -65,9 +65,9 @@ public class ActorScript : FSM {
 	
 	public void UpdateMovement ()
 	{
-		// _angleSpeed is the time for one full lap, so degrees per step = dt × 360 / lap time ×
+		// _lapTime is the time for one full lap, so degrees per step = dt × 360 / lap time ×
 		// direction. A zero _speed makes the lap time infinite, so the actor stops.
-		float angleMove = (GameTime.gameDeltaTime * (360f / _angleSpeed)) * _direction;
+		float angleMove = (GameTime.gameDeltaTime * (360f / _lapTime)) * _direction;
 		_angle += angleMove;
 
 		if (_angle >= 360f) {
@@ -143,7 +143,7 @@ public class ActorScript : FSM {
 		float totalCirc = 2 * Mathf.PI * r;
 		// Lap time = path circumference / linear speed. For example, r = 5 at speed 10 gives 31.4
 		// / 10 ≈ 3.14.
-		_angleSpeed = totalCirc / _speed;
+		_lapTime = totalCirc / _speed;
 	}
 	
 	protected virtual void OnTriggerEnter2D (Collider2D col)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ActorStateSpawn : State
 {
 	float _scale;
-	float _expandSpeed = 0.2f;
+	float _expandDuration = 0.2f;
 	
 	public override void BeginState (FSM stateMachine)
 	{
@@ -22,7 +22,7 @@ public class ActorStateSpawn : State
 
 		// Grows from 0 to full size over 0.2 s of game time, so spawning stops while the game is
 		// paused.
-		_scale += GameTime.gameDeltaTime * (1 / _expandSpeed);
+		_scale += GameTime.gameDeltaTime * (1 / _expandDuration);
 		
 		if (_scale >= 1f) {
 			_scale = 1f;
@@ -62,7 +62,7 @@ public class ActorStateActive : State
 public class ActorStateDie : State
 {
 	float _scale;
-	float _shrinkSpeed = 0.2f;
+	float _shrinkDuration = 0.2f;
 	
 	public override void BeginState (FSM stateMachine)
 	{
@@ -73,7 +73,7 @@ public class ActorStateDie : State
 	
 	public override void UpdateState (FSM stateMachine)
 	{
-		_scale -= (GameTime.gameDeltaTime * (1 / _shrinkSpeed));
+		_scale -= (GameTime.gameDeltaTime * (1 / _shrinkDuration));
 		
 		if (_scale < 0) {
 			_scale = 0f;

@@ -226,7 +226,7 @@ public class GameScript : MonoBehaviour
 	public CircleScript GenerateNextCircle (bool instant)
 	{
 		GameObject go = _circlePool.GetNextObject ();
-		GameObject go2 = _innerCirclePool.GetNextObject ();
+		GameObject innerGo = _innerCirclePool.GetNextObject ();
 
 		float newSize = UnityEngine.Random.Range (_minCircleSize, _maxCircleSize);
 		Vector3 newPos = go.transform.position;
@@ -260,7 +260,7 @@ public class GameScript : MonoBehaviour
 		_circleList.Add (_currCircle);
 		_circleCounter++;
 
-		InnerCircleScript ics = go2.GetComponent<InnerCircleScript> ();
+		InnerCircleScript ics = innerGo.GetComponent<InnerCircleScript> ();
 		_currCircle._innerCircle = ics;
 
 		ics.Spawn (_currCircle, "" + _circleCounter);
@@ -303,7 +303,7 @@ public class GameScript : MonoBehaviour
 
 			// The angle step between neighbouring coins comes from a triangle whose sides are the
 			// spacing and two radii, so coins are a chord apart rather than an arc apart.
-			float px = Mathcf.GetTriangleAngle (_coinAppearDist, r, r);
+			float angleStep = Mathcf.GetTriangleAngle (_coinAppearDist, r, r);
 			int iterations = UnityEngine.Random.Range (min, max);
 			bool flip = false;
 
@@ -317,7 +317,7 @@ public class GameScript : MonoBehaviour
 				}
 				cs._angle = angle;
 
-				angle += px;
+				angle += angleStep;
 
 				_currCircle._actors.Add (cs);
 			}

@@ -89,8 +89,8 @@ public class Global {
 			if ( tx != null) tx.color = new Color(tx.color.r, tx.color.g, tx.color.b, a);
 
 			if (child.gameObject.GetComponent<Renderer>() != null) {
-				foreach (Material i in child.gameObject.GetComponent<Renderer>().materials) {
-					i.color = new Color(i.color.r, i.color.g, i.color.b, a);
+				foreach (Material mat in child.gameObject.GetComponent<Renderer>().materials) {
+					mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, a);
 				}
 			}
 		}
@@ -123,9 +123,9 @@ public class Global {
 	/// Direction from from to to in degrees, -180 to 180, with 0 along +x.
 	/// </summary>
 	public static float Angle(Vector3 from, Vector3 to) {
-		float angleY = to.y - from.y;
-		float angleX = to.x - from.x;
-		float angleInDegree = Mathf.Atan2(angleY, angleX) * Mathf.Rad2Deg;
+		float dy = to.y - from.y;
+		float dx = to.x - from.x;
+		float angleInDegree = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
 		return angleInDegree;
 	}
 
@@ -134,22 +134,22 @@ public class Global {
 	/// orthographic camera.
 	/// </summary>
 	public static Bounds GetCameraBounds(Camera cam) {
-		Vector3 screenTopLeft = cam.ViewportToWorldPoint(Vector3.zero);
-		Vector3 screenBottomRight = cam.ViewportToWorldPoint(Vector3.one);
-		Vector3 screenSize = new Vector3(screenBottomRight.x-screenTopLeft.x, screenBottomRight.y-screenTopLeft.y);
+		Vector3 screenBottomLeft = cam.ViewportToWorldPoint(Vector3.zero);
+		Vector3 screenTopRight = cam.ViewportToWorldPoint(Vector3.one);
+		Vector3 screenSize = new Vector3(screenTopRight.x-screenBottomLeft.x, screenTopRight.y-screenBottomLeft.y);
 
-		float centerX = screenTopLeft.x+screenSize.x/2;
-		float centerY = screenTopLeft.y+screenSize.y/2;
+		float centerX = screenBottomLeft.x+screenSize.x/2;
+		float centerY = screenBottomLeft.y+screenSize.y/2;
 		Vector3 center = new Vector3(centerX, centerY);
 
 		return new Bounds(center, screenSize);
 	}
 
 	public static bool PointIsWithinCamera(Camera cam, Vector3 pos) {
-		Vector3 topLeft = cam.ViewportToWorldPoint(Vector3.zero);
-		Vector3 bottomRight = cam.ViewportToWorldPoint(Vector3.one);
+		Vector3 bottomLeft = cam.ViewportToWorldPoint(Vector3.zero);
+		Vector3 topRight = cam.ViewportToWorldPoint(Vector3.one);
 
-		if (pos.x < topLeft.x || pos.x > bottomRight.x || pos.y < topLeft.y || pos.y > bottomRight.y) {
+		if (pos.x < bottomLeft.x || pos.x > topRight.x || pos.y < bottomLeft.y || pos.y > topRight.y) {
 			return false;
 		}
 		return true;

@@ -104,10 +104,10 @@ public class PlayerScript : ActorScript {
 		
 	private void FlipPlayer() {
 		if (_isInside) {
-			Vector3 cirlePos = _circle.transform.position;
+			Vector3 circlePos = _circle.transform.position;
 			float circleScale = _circle._finalScale;
-			float newCenterX = cirlePos.x;
-			float newCenterY = cirlePos.y;
+			float newCenterX = circlePos.x;
+			float newCenterY = circlePos.y;
 			// Target radius is half the circle scale plus 0.9 of _displace, a point just beyond
 			// the rim at the same angle.
 			float newRadius = circleScale/2 + _displace*0.9f;
@@ -192,22 +192,22 @@ public class PlayerScript : ActorScript {
 	protected override void OnTriggerEnter2D(Collider2D col) {
 		base.OnTriggerEnter2D(col);
 		Debug.Log ("ENTER");
-		GameObject temp = col.gameObject;
+		GameObject other = col.gameObject;
 
-		if (temp.CompareTag("Circle")) {
+		if (other.CompareTag("Circle")) {
 			// Touching any circle other than the current one kills the player.
-			if (temp != _circle.gameObject) {
+			if (other != _circle.gameObject) {
 				Despawn();
 			}
-		} else if (temp.CompareTag("Enemy")) {
+		} else if (other.CompareTag("Enemy")) {
 			Despawn();
-		} else if (temp.CompareTag("Coin")) {
+		} else if (other.CompareTag("Coin")) {
 			AudioManager.PlayClip(AudioManager._instance._sfx_getCoin, 0.2f);
 			Reg._coins += 1;
 
 			GameUIScript._instance.UpdateCoin();
 
-			temp.GetComponent<CoinScript>().Despawn();
+			other.GetComponent<CoinScript>().Despawn();
 		}
 	}
 		

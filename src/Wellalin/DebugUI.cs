@@ -48,12 +48,12 @@ namespace Wellalin {
 			if (_debugStrings.Count >= _debugStrLineMax) _debugStrings.RemoveAt(0);
 			_debugStrings.Add(msg);
 
-			string log_str = string.Empty;
+			string logStr = string.Empty;
 			for(int i=0; i < _debugStrings.Count; i++) {
-				log_str += _debugStrings[i] + "\n";
+				logStr += _debugStrings[i] + "\n";
 			}
-			log_str += "\n===== press ESC to clear debug screen =====";
-			_debugText.text = log_str;
+			logStr += "\n===== press ESC to clear debug screen =====";
+			_debugText.text = logStr;
 		}
 
 		static void InitDebugCanvas() {
@@ -69,34 +69,34 @@ namespace Wellalin {
 				_debugCanvasGO.AddComponent<DebugUI>();
 				_debugCanvasGO.AddComponent<CanvasGroup>();
 
-				Canvas _debugCanvas = _debugCanvasGO.AddComponent<Canvas>();							// создаем слой канвас
-				_debugCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
-				_debugCanvas.sortingOrder = 9999; 															// чтобы UI был выше всего
+				Canvas debugCanvas = _debugCanvasGO.AddComponent<Canvas>();							// создаем слой канвас
+				debugCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
+				debugCanvas.sortingOrder = 9999; 															// чтобы UI был выше всего
 
-				int _screenWidth = Screen.width;
-				int _screenHeight = Screen.height;
+				int screenWidth = Screen.width;
+				int screenHeight = Screen.height;
 				CanvasScaler debugCanvasScaler = _debugCanvasGO.AddComponent<CanvasScaler>();
 				debugCanvasScaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
 				// Reference equals the current screen size, so the first resolution is scale 1.
-				debugCanvasScaler.referenceResolution = new Vector2 (_screenWidth, _screenHeight);
+				debugCanvasScaler.referenceResolution = new Vector2 (screenWidth, screenHeight);
 				debugCanvasScaler.screenMatchMode = CanvasScaler.ScreenMatchMode.MatchWidthOrHeight;
 
 				// Canvas and text survive scene loads, keeping the log across scenes.
 				Object.DontDestroyOnLoad(_debugCanvasGO);
 
 
-				GameObject _debugTextGO = new GameObject("_Debug Text");
-				_debugTextGO.layer = LayerMask.NameToLayer("UI");
-				_debugTextGO.transform.SetParent(_debugCanvasGO.transform, false);
+				GameObject debugTextGO = new GameObject("_Debug Text");
+				debugTextGO.layer = LayerMask.NameToLayer("UI");
+				debugTextGO.transform.SetParent(_debugCanvasGO.transform, false);
 
-				_debugText = _debugTextGO.AddComponent<Text>();
+				_debugText = debugTextGO.AddComponent<Text>();
 				_debugText.color = Color.red;
 				_debugText.rectTransform.anchorMin = Vector2.zero;
 				_debugText.rectTransform.anchorMax = Vector2.one;
 				_debugText.rectTransform.sizeDelta = Vector2.zero;
 				_debugText.font = (Font)Resources.GetBuiltinResource(typeof(Font), "Arial.ttf");
 
-				Object.DontDestroyOnLoad(_debugTextGO);
+				Object.DontDestroyOnLoad(debugTextGO);
 
 				_init = true;
 			}

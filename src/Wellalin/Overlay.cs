@@ -12,8 +12,8 @@ namespace Wellalin
 		private static Action _callback;
 
 		private static ScreenState _state;
-		private static float _oDelta = 1f;
-		private static float _oDuration = 1f;
+		private static float _alpha = 1f;
+		private static float _duration = 1f;
 
 		/// <summary>
 		/// Builds the overlay once and keeps it across scene loads; a new overlay starts fully
@@ -59,8 +59,8 @@ namespace Wellalin
 				_overlay.GetComponent<Image>().color = Color.black;
 
 				_state = ScreenState.Black;
-				_oDelta = 1f;
-				_oDuration = 1f;
+				_alpha = 1f;
+				_duration = 1f;
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace Wellalin
 			Init();
 			// A new fade replaces any pending callback, so only the latest caller is notified.
 			_callback = OnDoneCB;
-			_oDuration = duration;
+			_duration = duration;
 			_instance.SetActive(true);
 			_state = ScreenState.TransitionIn;
 		}
@@ -78,7 +78,7 @@ namespace Wellalin
 		{
 			Init();
 			_callback = OnDoneCB;
-			_oDuration = duration;
+			_duration = duration;
 			_instance.SetActive(true);
 			_state = ScreenState.TransitionOut;
 		}
@@ -94,10 +94,10 @@ namespace Wellalin
 			case ScreenState.TransitionIn:
 				// Alpha drops by deltaTime/duration per frame; with duration 0.5 a full fade takes
 				// half a second.
-				_oDelta -= Time.deltaTime * (1f/_oDuration);
-				if (_oDelta < 0)
+				_alpha -= Time.deltaTime * (1f/_duration);
+				if (_alpha < 0)
 				{
-					_oDelta = 0;
+					_alpha = 0;
 					_state = ScreenState.Transparent;
 					// Only the fade to transparent hides the canvas; a fade to black leaves it
 					// covering the screen.
@@ -109,20 +109,20 @@ namespace Wellalin
 						_callback();
 					}
 				}
-				_instance.GetComponent<CanvasGroup>().alpha = _oDelta;
+				_instance.GetComponent<CanvasGroup>().alpha = _alpha;
 				break;
 			case ScreenState.TransitionOut:
-				_oDelta += Time.deltaTime * (1f/_oDuration);
-				if (_oDelta > 1f)
+				_alpha += Time.deltaTime * (1f/_duration);
+				if (_alpha > 1f)
 				{
-					_oDelta = 1f;
+					_alpha = 1f;
 					_state = ScreenState.Black;
 					if (_callback != null)
 					{
 						_callback();
 					}
 				}
-				_instance.GetComponent<CanvasGroup>().alpha = _oDelta;
+				_instance.GetComponent<CanvasGroup>().alpha = _alpha;
 				break;
 			}
 
